@@ -1,0 +1,8 @@
+/// <summary>
+/// Providers of rewarded videos.
+/// </summary>
+public enum AdType
+{
+    Amazon,
+    IronSource
+}

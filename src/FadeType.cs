@@ -1,0 +1,8 @@
+/// <summary>
+/// Direction of a fade.
+/// </summary>
+public enum FadeType
+{
+    FadeIn,
+    FadeOut
+}

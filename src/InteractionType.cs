@@ -1,0 +1,9 @@
+/// <summary>
+/// Interactions of the player.
+/// </summary>
+public enum InteractionType
+{
+    ShowMiddleFinger,
+    PlantTimerBomb,
+    Dance
+}

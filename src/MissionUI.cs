@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Class for the mission screen.
+/// </summary>
+public class MissionUI : MonoBehaviour
+{
+}

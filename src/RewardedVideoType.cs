@@ -1,0 +1,7 @@
+/// <summary>
+/// Rewards given by a video.
+/// </summary>
+public enum RewardedVideoType
+{
+    CashPurchase
+}

@@ -1,0 +1,11 @@
+namespace ZENVOVIK
+{
+    /// <summary>
+    /// Actions fired by animation events.
+    /// </summary>
+    public enum ActionType
+    {
+        ThrowGrenade,
+        PlantTimerBomb
+    }
+}
