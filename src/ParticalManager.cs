@@ -45,7 +45,7 @@ public class ParticalManager : MonoBehaviour
             }
             else
             {
-                fade = true;
+                fade = false;
                 emission[i].rateOverTime = 0;
             }
         }
