@@ -381,13 +381,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform)
             {
-                GameObject childCopy = CopyObject(child.gameObject, map);
-                childCopy.transform.m_Children.Clear();
-                childCopy.transform.SetParent(copy.transform, false);
-                foreach (Transform grandChild in child)
-                {
-                    ((Transform)map[grandChild]).SetParent(childCopy.transform, false);
-                }
+                CopyObject(child.gameObject, map).transform.SetParent(copy.transform, false);
             }
             return copy;
         }
@@ -404,7 +398,7 @@ namespace UnityEngine
                 {
                     bool engineField = t.Assembly == typeof(Engine).Assembly;
                     bool serialized = engineField || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly && typeof(Transform) != t)
+                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly)
                     {
                         f.SetValue(target, CopyValue(f.GetValue(source), map));
                     }
