@@ -404,7 +404,7 @@ namespace UnityEngine
                 {
                     bool engineField = t.Assembly == typeof(Engine).Assembly;
                     bool serialized = engineField || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly && typeof(Transform) != t)
+                    if (serialized && !f.IsNotSerialized && !f.IsInitOnly)
                     {
                         f.SetValue(target, CopyValue(f.GetValue(source), map));
                     }
