@@ -10,8 +10,6 @@ namespace UnityEngine.AI
         private bool m_HasDestination;
         private Vector3 m_Velocity;
 
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-
         public Vector3 velocity { get { return m_Velocity; } }
 
         public bool SetDestination(Vector3 target)

@@ -64,10 +64,6 @@ namespace UnityEngine
 
         public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out float value) ? value : 0; }
 
-        public int GetInteger(string name) { return (int)GetFloat(name); }
-
-        public bool GetBool(string name) { return GetFloat(name) != 0; }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(m_State, m_StateTime);

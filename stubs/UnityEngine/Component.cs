@@ -27,8 +27,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
         public void SendMessage(string methodName, object value = null) { m_GameObject.SendMessage(methodName, value); }
-
-        public bool CompareTag(string value) { return m_GameObject.tag == value; }
     }
 
     public class Behaviour : Component

@@ -331,7 +331,7 @@ namespace UnityEngine
         /// serialized fields copied (arrays, lists and [Serializable] values as new copies),
         /// references into the copied hierarchy pointed at the copies, others kept.
         /// </summary>
-        internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        internal static T Clone<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -346,17 +346,12 @@ namespace UnityEngine
                     CopyFields(pair.Key, pair.Value, map);
                 }
             }
-            copy.transform.localPosition = source.transform.position;
-            copy.transform.localRotation = source.transform.rotation;
             if (parent != null)
             {
-                copy.transform.SetParent(parent, position.HasValue);
+                copy.transform.SetParent(parent, false);
             }
-            if (position.HasValue)
-            {
-                copy.transform.position = position.Value;
-                copy.transform.rotation = rotation.Value;
-            }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             s_Loading = loading;
             RefreshHierarchy(copy);
             return (T)map[original];

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>
         /// A new object in the scene; give typeof(RectTransform) for a UI object.
         /// </summary>
@@ -58,8 +56,6 @@ namespace UnityEngine
                 Engine.RefreshHierarchy(this);
             }
         }
-
-        public bool CompareTag(string value) { return tag == value; }
 
         public T AddComponent<T>() where T : Component
         {

@@ -77,10 +77,7 @@ namespace UnityEngine
         public float brightness;
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1;
-    }
+    public class Light : Behaviour { }
 
     /// <summary>
     /// A blank placeholder sprite.

@@ -5,9 +5,7 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force,
-        Impulse,
-        VelocityChange,
-        Acceleration
+        Impulse
     }
 
     public class Rigidbody : Component
@@ -25,21 +23,7 @@ namespace UnityEngine
             {
                 return;
             }
-            switch (mode)
-            {
-                case ForceMode.Impulse:
-                    velocity += force / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocity += force;
-                    break;
-                case ForceMode.Force:
-                    velocity += force / mass * Time.deltaTime;
-                    break;
-                case ForceMode.Acceleration:
-                    velocity += force * Time.deltaTime;
-                    break;
-            }
+            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.deltaTime;
         }
     }
 
@@ -55,7 +39,5 @@ namespace UnityEngine
         public Collider collider { get; private set; }
 
         public GameObject gameObject { get { return collider.gameObject; } }
-
-        public Transform transform { get { return collider.transform; } }
     }
 }

@@ -38,15 +38,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
-        public static void SetString(string key, string value) { Values[key] = value; }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

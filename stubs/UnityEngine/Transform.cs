@@ -69,8 +69,6 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         /// <summary>
         /// Turns by the given Euler angles about the local axes.
         /// </summary>
@@ -81,7 +79,7 @@ namespace UnityEngine
         /// <summary>
         /// The first object below this one with the given name, searched depth first.
         /// </summary>
-        public Transform FindDeep(string childName)
+        internal Transform FindDeep(string childName)
         {
             foreach (Transform child in m_Children)
             {

@@ -14,17 +14,16 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float minValue;
         public float maxValue = 1;
         private float m_Value;
 
         /// <summary>
-        /// Kept between minValue and maxValue.
+        /// Kept between 0 and maxValue.
         /// </summary>
         public float value
         {
             get { return m_Value; }
-            set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
+            set { m_Value = Mathf.Clamp(value, 0, maxValue); }
         }
     }
 }
