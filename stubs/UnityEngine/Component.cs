@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }

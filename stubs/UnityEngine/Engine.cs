@@ -165,7 +165,7 @@ namespace UnityEngine
                 b.m_Awoken = true;
                 Invoke(b, "Awake", null);
             }
-            bool enabled = active && b.enabled && b.m_Awoken && !b.m_Destroyed;
+            bool enabled = active && b.enabled;
             if (enabled && !b.m_EnabledCalled)
             {
                 b.m_EnabledCalled = true;
