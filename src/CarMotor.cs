@@ -178,7 +178,7 @@ public class CarMotor : MonoBehaviour
                 crimeRate.checkRange(gameObject);
             }
 
-            // Running total of distance driven. If it is still under 30 units at a check every 5
+            // Distance driven since the last check. If it is under 30 units at a check every 5
             // seconds, CrimeRate respawns the car as stuck.
             distanceCover += Vector3.Distance(transform.position, prevPosition);
             prevPosition = transform.position;
@@ -190,6 +190,7 @@ public class CarMotor : MonoBehaviour
                 {
                     crimeRate.ReSpawnCar(gameObject);
                 }
+                distanceCover = 0;
             }
         }
 
@@ -263,7 +264,7 @@ public class CarMotor : MonoBehaviour
 
     /// <summary>
     /// Pauses ramming damage for 2 seconds. The call is ignored while damage is already off, so
-    /// timers never overlap.
+    /// timers never overlap, and damage stays off once LoadPolice has let the officer out.
     /// </summary>
     public void DelayShoot() {
         if (canDamage == false) {
@@ -275,7 +276,7 @@ public class CarMotor : MonoBehaviour
     IEnumerator ShootDelay() {
         canDamage = false;
         yield return new WaitForSeconds(2f);
-        canDamage = true;
+        canDamage = police == null;
     }
 
     public void BlastOff(float delay = 1f) {

@@ -146,9 +146,11 @@ public class CrimeRate : MonoBehaviour
             // along the spawn point's right.
             for (int i = policeAi.Count; i < PoliceNeeded[currentCrimeSlot]; i++)
             {
+                Transform sp = GetClosestEnemy(transform.GetChild(0));
+                if (sp == null)
+                    break;
                 currentPoliceNum += 1;
 
-                Transform sp = GetClosestEnemy(transform.GetChild(0));
                 GameObject tPoice = Instantiate(policeCarPrefab, sp.position + sp.right * i, Quaternion.identity);
                 policeCar.Add(tPoice);
                 policeAi.Add(tPoice.transform.GetChild(2).gameObject);
@@ -245,14 +247,13 @@ public class CrimeRate : MonoBehaviour
                 Destroy(tPC);
                 currentPoliceNum -= 1;
             }
-
-            currentPoliceNum = 0;
-            currentCrime = 0;
-            diedPolice = 0;
-            policeIn = false;
-            UIManager.Instance.ShowCrime(0);
-
         }
+
+        currentPoliceNum = 0;
+        currentCrime = 0;
+        diedPolice = 0;
+        policeIn = false;
+        UIManager.Instance.ShowCrime(0);
     }
 
     /// <summary>
@@ -294,9 +295,12 @@ public class CrimeRate : MonoBehaviour
                 GameObject tPC = policeCar[i];
 
                 policeCar.RemoveAt(i);
+                policeAi.RemoveAt(i);
                 gotNear.RemoveAt(i);
                 policeInsideCar.RemoveAt(i);
+                aiDistance.RemoveAt(i);
                 Destroy(tPC);
+                currentPoliceNum -= 1;
             }
         }
     }

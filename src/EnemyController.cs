@@ -47,6 +47,7 @@ public class EnemyController : MonoBehaviour
     private float fireRate = 1f;
     private bool canShoot;
     private Vector3 dir;
+    private bool dying;
 
     /// <summary>
     /// Runs as a coroutine, so target, agent and canShoot are set only after 2 s. Until then
@@ -221,6 +222,9 @@ public class EnemyController : MonoBehaviour
     /// </summary>
     IEnumerator WaitAndDeactiveGameObject(float waitTime = 1f)
     {
+        if (dying)
+            yield break;
+        dying = true;
         alive = false;
         yield return new WaitForSeconds(.5f);
         m_Animator.enabled = false;
@@ -239,16 +243,20 @@ public class EnemyController : MonoBehaviour
     }
     public void Die(Transform col)
     {
+        if (dying)
+            return;
         dir = col.position - transform.position;
         dir.Normalize();
         GetComponent<AudioSource>().PlayOneShot(PedestrianManager.PEDESTRIAN_MANAGER.GetRandomScreamAudio("male"));
         StartCoroutine(WaitAndDeactiveGameObject(2.0f));
     }
     /// <summary>
-    /// Pays 500 cash on every call, before the death sequence starts.
+    /// Pays 500 cash before the death sequence starts, once per officer.
     /// </summary>
     public void AddWindPower(float i = 2f)
     {
+        if (dying)
+            return;
         UIManager.Instance.RecieveCash(500);
         GetComponent<AudioSource>().PlayOneShot(PedestrianManager.PEDESTRIAN_MANAGER.GetRandomScreamAudio("male"));
         Debug.Log("Hit Found");

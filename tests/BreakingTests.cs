@@ -156,7 +156,7 @@ public class BreakingTests : SceneTest
 
         sound.PlayAudio(ZENVOVIK.AudioType.Abuse);
         sound.PlayAudio(ZENVOVIK.AudioType.StealingCar);
-        Assert.Contains(Interaction.playedClips.Single(), Get<AudioClip[]>(sound, "m_ProvokePedestrian"));
+        Assert.Contains(Interaction.playedClips.Single(), Get<AudioClip[]>(sound, "m_AbusePedestrian"));
         Step(1);
         sound.PlayAudio(ZENVOVIK.AudioType.StealingCar);
         Assert.Contains(Interaction.playedClips.Last(), Get<AudioClip[]>(sound, "m_StealingCar"));

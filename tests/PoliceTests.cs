@@ -47,7 +47,11 @@ public class PoliceTests : SceneTest
         Assert.Equal(0, Pips());
         Assert.Empty(Cars);
 
+        Set(C, "minDistToSpawn", 1000f); // no spawn point far enough
         Cash(750); // 20 %: slot 1
+        Assert.Empty(Cars);
+        Set(C, "minDistToSpawn", 100f);
+        Cash(0);
         Assert.Equal(2, Pips());
         Assert.Equal(new[] { new Vector3(0, 0, 150), new Vector3(1, 0, 150) }, Cars.ConvertAll(c => c.transform.position));
         Assert.Same(C, Cars[1].GetComponent<CarMotor>().crimeRate);
@@ -96,16 +100,32 @@ public class PoliceTests : SceneTest
     }
 
     [Fact]
-    public void PoliceCarCoveringUnder30UnitsIn5SecondsIsReplaced()
+    public void PoliceCarCoveringUnder30UnitsInAny5SecondsIsReplaced()
     {
         Cash(250);
         GameObject car = Cars[0];
+        Step(6.1f); // 100 units in the first 5 s
+        Assert.Same(car, Cars[0]);
         car.GetComponent<NavMeshAgent>().speed = 5;
-        Step(6.1f);
+        Step(5);
         Assert.True(car == null);
         Assert.NotSame(car, Cars[0]);
         Assert.Equal(new Vector3(0, 0, 150), Cars[0].transform.position);
         Assert.Equal(1, Pips());
+    }
+
+    [Fact]
+    public void DestroyCarTakesItsOfficerOffTheListsAndTheChaseRefillsIt()
+    {
+        Cash(1000);
+        GameObject gone = Cars[0], kept = Cars[1];
+        C.DestroyCar(gone);
+        Assert.Same(kept.transform, Officer(0).transform.parent);
+        Assert.Single(C.aiDistance);
+        Step(1.1f);
+        Assert.True(gone == null);
+        Assert.Equal(2, Cars.Count);
+        Assert.Same(kept, Cars[0]);
     }
 
     [Fact]
@@ -215,6 +235,7 @@ public class PoliceTests : SceneTest
         officer = OfficerOut();
         cash = Money;
         officer.AddWindPower();
+        officer.AddWindPower();
         Step(1.6f);
         Assert.Equal(cash + 500, Money);
         Assert.Equal(0, Pips());
@@ -290,5 +311,12 @@ public class PoliceTests : SceneTest
         Assert.True(car == null);
         Assert.Empty(Cars);
         Assert.Equal(0, Pips());
+
+        Set(C, "minDistToSpawn", 1000f);
+        Cash(250);
+        Assert.Equal(1, Pips());
+        C.ResetCrime();
+        Assert.Equal(0, Pips());
+        Assert.Equal(0f, Get<float>(C, "currentCrime"));
     }
 }

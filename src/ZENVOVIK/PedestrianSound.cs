@@ -120,9 +120,8 @@ namespace ZENVOVIK
                         break;
 
                     case AudioType.Abuse:
-                        // Abuse shares the provoke clips; the abuse array is not read here.
-                        index = Random.Range(0, m_ProvokePedestrian.Length);
-                        m_InteractionAudioSource.PlayOneShot(m_ProvokePedestrian[index]);
+                        index = Random.Range(0, m_AbusePedestrian.Length);
+                        m_InteractionAudioSource.PlayOneShot(m_AbusePedestrian[index]);
                         break;
 
                     case AudioType.ProvokePedestrian:
