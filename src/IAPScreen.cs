@@ -44,11 +44,11 @@ public class IAPScreen : MonoBehaviour
     /// </summary>
     public void On4999CashClick()
     {
-        InAppProduct _5000Cash = new InAppProduct();
-        _5000Cash.itemName = "4999 Cash";
-        _5000Cash.itemId = "com.example.app.cash4999";
-        _5000Cash.cashPurchased = 4999;
-        InAppPurchase.Instance.OnPurchaseClicked(_5000Cash);
+        InAppProduct _4999Cash = new InAppProduct();
+        _4999Cash.itemName = "4999 Cash";
+        _4999Cash.itemId = "com.example.app.cash4999";
+        _4999Cash.cashPurchased = 4999;
+        InAppPurchase.Instance.OnPurchaseClicked(_4999Cash);
     }
 
     /// <summary>
@@ -56,11 +56,11 @@ public class IAPScreen : MonoBehaviour
     /// </summary>
     public void On10000CashClick()
     {
-        InAppProduct _1ocooCash = new InAppProduct();
-        _1ocooCash.itemName = "10000 Cash";
-        _1ocooCash.itemId = "com.example.app.cash10000";
-        _1ocooCash.cashPurchased = 10000;
-        InAppPurchase.Instance.OnPurchaseClicked(_1ocooCash);
+        InAppProduct _10000Cash = new InAppProduct();
+        _10000Cash.itemName = "10000 Cash";
+        _10000Cash.itemId = "com.example.app.cash10000";
+        _10000Cash.cashPurchased = 10000;
+        InAppPurchase.Instance.OnPurchaseClicked(_10000Cash);
     }
 
     /// <summary>
