@@ -67,7 +67,6 @@ public class CrimeRate : MonoBehaviour
     {
         if (policeCar.Count > 0)
         {
-            int cLength = policeCar.Count;
             for (int i = 0; i < policeCar.Count; i++)
             {
                 aiDistance[i] = GetDistance(mainPlayer, policeAi[i].transform);
@@ -146,17 +145,17 @@ public class CrimeRate : MonoBehaviour
             // along the spawn point's right.
             for (int i = policeAi.Count; i < PoliceNeeded[currentCrimeSlot]; i++)
             {
-                Transform sp = GetClosestEnemy(transform.GetChild(0));
+                Transform sp = GetClosestSpawnPoint(transform.GetChild(0));
                 if (sp == null)
                     break;
                 currentPoliceNum += 1;
 
-                GameObject tPoice = Instantiate(policeCarPrefab, sp.position + sp.right * i, Quaternion.identity);
-                policeCar.Add(tPoice);
-                policeAi.Add(tPoice.transform.GetChild(2).gameObject);
+                GameObject tPolice = Instantiate(policeCarPrefab, sp.position + sp.right * i, Quaternion.identity);
+                policeCar.Add(tPolice);
+                policeAi.Add(tPolice.transform.GetChild(2).gameObject);
                 gotNear.Add(false);
-                tPoice.GetComponent<CarMotor>().crimeRate = this;
-                tPoice.transform.GetChild(2).GetComponent<EnemyController>().crimeRate = this;
+                tPolice.GetComponent<CarMotor>().crimeRate = this;
+                tPolice.transform.GetChild(2).GetComponent<EnemyController>().crimeRate = this;
                 policeInsideCar.Add(false);
                 aiDistance.Add(0);
             }
@@ -167,28 +166,27 @@ public class CrimeRate : MonoBehaviour
 
     /// <summary>
     /// Returns the spawn point nearest the player that is still farther than minDistToSpawn, or
-    /// null if none qualifies. Distances are plain, not squared.
+    /// null if none qualifies.
     /// </summary>
-    Transform GetClosestEnemy(Transform enemies)
+    Transform GetClosestSpawnPoint(Transform spawnPoints)
     {
-        Transform bestTarget = null;
-        float closestDistanceSqr = Mathf.Infinity;
-        foreach (Transform potentialTarget in enemies)
+        Transform closestSpawnPoint = null;
+        float closestDistance = Mathf.Infinity;
+        foreach (Transform candidate in spawnPoints)
         {
-            float dDistanceSqr = GetDistance(mainPlayer, potentialTarget);
-            if (dDistanceSqr < closestDistanceSqr && minDistToSpawn < dDistanceSqr)
+            float distance = GetDistance(mainPlayer, candidate);
+            if (distance < closestDistance && minDistToSpawn < distance)
             {
-                closestDistanceSqr = dDistanceSqr;
-                bestTarget = potentialTarget;
+                closestDistance = distance;
+                closestSpawnPoint = candidate;
             }
 
         }
-        return bestTarget;
+        return closestSpawnPoint;
     }
 
     float GetDistance(Transform a, Transform b) {
-        float distance = Vector3.Distance(a.position, b.position);
-        return distance;
+        return Vector3.Distance(a.position, b.position);
     }
 
     //Checks
