@@ -84,7 +84,7 @@ public class CarMotor : MonoBehaviour
     public NavMeshAgent agent;
     
     // Right Door
-    float i = 0;
+    float doorAngle = 0;
     [SerializeField]    Transform carDoor;
 
     [SerializeField]    bool openGate;
@@ -197,12 +197,12 @@ public class CarMotor : MonoBehaviour
         //RightTurningAnim
         if (openGate)
         {
-            // i tracks the door's yaw at 50 degrees per second. Opening stops once the angle
-            // passes 90.
+            // doorAngle tracks the door's yaw at 50 degrees per second. Opening stops once the
+            // angle passes 90.
             if (carDoor.localEulerAngles.y < 90)
             {
-                i += 50 * Time.deltaTime;
-                carDoor.localEulerAngles = new Vector3(carDoor.localEulerAngles.x, i, carDoor.localEulerAngles.z);
+                doorAngle += 50 * Time.deltaTime;
+                carDoor.localEulerAngles = new Vector3(carDoor.localEulerAngles.x, doorAngle, carDoor.localEulerAngles.z);
             }
 
             if (carDoor.localEulerAngles.y > 90)
@@ -235,7 +235,7 @@ public class CarMotor : MonoBehaviour
         // With the agent off, the parked car becomes kinematic and carves the navmesh, so it
         // blocks paths instead of being pushed.
         m_rigidbody.isKinematic = true;
-        transform.GetChild(0).transform.GetComponent<NavMeshObstacle>().enabled = true;
+        transform.GetChild(0).GetComponent<NavMeshObstacle>().enabled = true;
     }
 
     public void Die() {
@@ -245,7 +245,7 @@ public class CarMotor : MonoBehaviour
     }
 
     void OnCollisionEnter(Collision col) {
-        if (col.gameObject.tag == "VehicleArea" || col.gameObject.tag == "VehicleArea") {
+        if (col.gameObject.tag == "VehicleArea") {
 
             // Ramming damage applies at most once per delayRate seconds (1), and never while
             // canDamage is off.
@@ -284,10 +284,10 @@ public class CarMotor : MonoBehaviour
     }
 
     /// <summary>
-    /// alive makes this run once per car. Only the default i of 2 pushes the car along the player's
-    /// forward, and i also sets the blast delay.
+    /// alive makes this run once per car. Only the default delay of 2 pushes the car along the
+    /// player's forward.
     /// </summary>
-    public void AddWindPower(float i = 2f) {
+    public void AddWindPower(float delay = 2f) {
         Debug.Log(alive);
         if (alive) {
             alive = false;
@@ -296,12 +296,12 @@ public class CarMotor : MonoBehaviour
             {
                 m_rigidbody.isKinematic = false;
                 m_rigidbody.mass = 200;
-                if (i == 2)
+                if (delay == 2)
                 {
                     m_rigidbody.AddForce(mainPlayer.forward * 4000, ForceMode.Impulse);
                 }
             }
-            BlastOff(i);
+            BlastOff(delay);
         }
     }
 
@@ -323,8 +323,8 @@ public class CarMotor : MonoBehaviour
 
         yield return new WaitForSeconds(delay);
 
-        Transform dm = Instantiate(m_DamagedVehicle, transform.position, transform.rotation);
-        Transform expl = Instantiate(m_Explosion, transform.position, transform.rotation, transform);
+        Instantiate(m_DamagedVehicle, transform.position, transform.rotation);
+        Instantiate(m_Explosion, transform.position, transform.rotation, transform);
         transform.GetChild(0).gameObject.SetActive(false);
         
         UIManager.Instance.RecieveCash(200);
