@@ -93,7 +93,7 @@ public class EnemyController : MonoBehaviour
         // from the car so the car stops carrying it.
         if (animInfo.IsName("OutLeft_Car") & drivingMode & m_CurrentState != CurrentState.Flying)
         {
-            transform.position = Vector3.Lerp(transform.position, carOutPosition.position, Time.deltaTime * 1);
+            transform.position = Vector3.Lerp(transform.position, carOutPosition.position, Time.deltaTime);
             if (animInfo.normalizedTime > 0.8f)
             {
                 m_Animator.SetInteger("DrivingMode", 2);
@@ -253,14 +253,14 @@ public class EnemyController : MonoBehaviour
     /// <summary>
     /// Pays 500 cash before the death sequence starts, once per officer.
     /// </summary>
-    public void AddWindPower(float i = 2f)
+    public void AddWindPower(float waitTime = 2f)
     {
         if (dying)
             return;
         UIManager.Instance.RecieveCash(500);
         GetComponent<AudioSource>().PlayOneShot(PedestrianManager.PEDESTRIAN_MANAGER.GetRandomScreamAudio("male"));
         Debug.Log("Hit Found");
-        StartCoroutine(WaitAndDeactiveGameObject(i));
+        StartCoroutine(WaitAndDeactiveGameObject(waitTime));
     }
 
 }
