@@ -61,7 +61,7 @@ public class ObjectKiller : MonoBehaviour
 
         if (col.collider.tag == "RoadProps")
         {
-            DestroyRoadProps controller = new DestroyRoadProps();
+            DestroyRoadProps controller;
             
             if (col.collider.GetComponent<DestroyRoadProps>() == null)
             {
